@@ -1,0 +1,58 @@
+// Stands in for the tree control's Column and its collection. Only the members the samples call.
+using System.Collections.ObjectModel;
+
+namespace Infralution.Controls.VirtualTree
+{
+    /// <summary>
+    /// How a column's width follows its content
+    /// </summary>
+    public enum ColumnAutoSizePolicy
+    {
+        Manual,
+        Content,
+        AutoIncrease,
+        ExpandAndShrink,
+        Full,
+        FillWidth
+    }
+
+    /// <summary>
+    /// A column of the tree
+    /// </summary>
+    public class Column
+    {
+        private int _width = 100;
+        private bool _active = true;
+        private bool _movable = true;
+
+        public string Name { get; set; }
+        public string Caption { get; set; }
+        public string DataField { get; set; }
+        public bool Movable { get { return _movable; } set { _movable = value; } }
+        public ColumnAutoSizePolicy AutoSizePolicy { get; set; }
+
+        /// <summary>
+        /// The width set for the column. A column whose AutoSizePolicy is not Manual is shown wide
+        /// enough for the content of the rows on screen.
+        /// </summary>
+        public int Width { get { return _width; } set { _width = value; } }
+
+        /// <summary>
+        /// Only active columns are shown
+        /// </summary>
+        public bool Active { get { return _active; } set { _active = value; } }
+
+        /// <summary>
+        /// Where the column is drawn, set each time the tree lays out its columns
+        /// </summary>
+        internal int Left;
+        internal int DisplayWidth;
+    }
+
+    /// <summary>
+    /// The columns of a tree, in display order
+    /// </summary>
+    public class ColumnList : Collection<Column>
+    {
+    }
+}

@@ -1,0 +1,244 @@
+// Stands in for the tree control's Row, RowData and CellData. A row reads its children list only when
+// it is drawn or expanded, and a child row only when it comes on screen, so lists of any length can
+// be bound.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+
+namespace Infralution.Controls.VirtualTree
+{
+    /// <summary>
+    /// A row of the tree: an item and its place in the hierarchy
+    /// </summary>
+    public class Row
+    {
+        private readonly VirtualTree _tree;
+        private readonly Row _parentRow;
+        private readonly object _item;
+        private readonly int _childIndex;
+        private IList _childList;
+        private bool _childListRead;
+        private bool _expanded;
+        private RowBinding _binding;
+        private bool _bindingFound;
+        private readonly Dictionary<int, Row> _childRows = new Dictionary<int, Row>();
+
+        internal Row(VirtualTree tree, Row parentRow, object item, int childIndex)
+        {
+            _tree = tree;
+            _parentRow = parentRow;
+            _item = item;
+            _childIndex = childIndex;
+        }
+
+        /// <summary>
+        /// The item the row shows
+        /// </summary>
+        public object Item
+        {
+            get { return _item; }
+        }
+
+        internal Row ParentRow
+        {
+            get { return _parentRow; }
+        }
+
+        /// <summary>
+        /// The position of the item in its parent's children list
+        /// </summary>
+        internal int ChildIndex
+        {
+            get { return _childIndex; }
+        }
+
+        /// <summary>
+        /// The depth of the row: 0 for the root row
+        /// </summary>
+        internal int Level
+        {
+            get { return (_parentRow == null) ? 0 : _parentRow.Level + 1; }
+        }
+
+        internal RowBinding Binding
+        {
+            get
+            {
+                if (!_bindingFound)
+                {
+                    _binding = _tree.GetBindingForRow(this);
+                    _bindingFound = true;
+                }
+                return _binding;
+            }
+        }
+
+        /// <summary>
+        /// The list of the item's children, read from the tree the first time it is needed
+        /// </summary>
+        internal IList ChildList
+        {
+            get
+            {
+                if (!_childListRead)
+                {
+                    _childList = _tree.GetChildrenForRow(this);
+                    _childListRead = true;
+                }
+                return _childList;
+            }
+        }
+
+        internal int ChildCount
+        {
+            get { return (ChildList == null) ? 0 : ChildList.Count; }
+        }
+
+        /// <summary>
+        /// True if the row shows the expand glyph
+        /// </summary>
+        internal bool Expandable
+        {
+            get
+            {
+                ObjectRowBinding binding = Binding as ObjectRowBinding;
+                if (!_childListRead && binding != null && binding.ChildPolicy == RowChildPolicy.AlwaysExpandable)
+                    return true;
+                return ChildCount > 0;
+            }
+        }
+
+        /// <summary>
+        /// Expanding reads the children again; collapsing forgets them and their rows.
+        /// </summary>
+        internal bool Expanded
+        {
+            get { return _expanded; }
+            set
+            {
+                if (value == _expanded) return;
+                _childRows.Clear();
+                _childListRead = false;
+                _expanded = value && ChildCount > 0;
+            }
+        }
+
+        /// <summary>
+        /// The row of the child at the given position in the children list
+        /// </summary>
+        internal Row ChildRow(int index)
+        {
+            Row row;
+            if (!_childRows.TryGetValue(index, out row))
+            {
+                row = new Row(_tree, this, ChildList[index], index);
+                _childRows[index] = row;
+            }
+            return row;
+        }
+
+        /// <summary>
+        /// The number of rows shown below this row: its children and theirs, while expanded
+        /// </summary>
+        internal int VisibleCount
+        {
+            get
+            {
+                if (!_expanded) return 0;
+                int count = ChildCount;
+                foreach (Row row in _childRows.Values)
+                {
+                    count += row.VisibleCount;
+                }
+                return count;
+            }
+        }
+
+        /// <summary>
+        /// The row shown at the given position below this row
+        /// </summary>
+        internal Row VisibleRow(int index)
+        {
+            int before = 0;
+            foreach (Row row in ExpandedChildRows())
+            {
+                int position = row.ChildIndex + before;
+                if (index < position) break;
+                if (index == position) return row;
+                if (index <= position + row.VisibleCount) return row.VisibleRow(index - position - 1);
+                before += row.VisibleCount;
+            }
+            return ChildRow(index - before);
+        }
+
+        /// <summary>
+        /// The number of rows shown between this row and the given child row
+        /// </summary>
+        internal int RowsBefore(Row childRow)
+        {
+            int count = childRow.ChildIndex;
+            foreach (Row row in ExpandedChildRows())
+            {
+                if (row.ChildIndex >= childRow.ChildIndex) break;
+                count += row.VisibleCount;
+            }
+            return count;
+        }
+
+        /// <summary>
+        /// True if this row is the given row or lies below it
+        /// </summary>
+        internal bool IsWithin(Row row)
+        {
+            return this == row || (_parentRow != null && _parentRow.IsWithin(row));
+        }
+
+        private List<Row> ExpandedChildRows()
+        {
+            List<Row> rows = new List<Row>();
+            foreach (Row row in _childRows.Values)
+            {
+                if (row._expanded) rows.Add(row);
+            }
+            rows.Sort(delegate(Row a, Row b) { return a.ChildIndex.CompareTo(b.ChildIndex); });
+            return rows;
+        }
+    }
+
+    /// <summary>
+    /// The data shown for a row as a whole
+    /// </summary>
+    public class RowData
+    {
+        public Icon Icon { get; set; }
+        public Icon ExpandedIcon { get; set; }
+
+        // the row binding's images, used where no icon is given
+        internal Image Image;
+        internal Image ExpandedImage;
+    }
+
+    /// <summary>
+    /// The data shown in a cell
+    /// </summary>
+    public class CellData
+    {
+        public object Value { get; set; }
+
+        // how the cell binding turns the value into text
+        internal string Format;
+        internal TypeConverter Converter;
+
+        internal string Text
+        {
+            get
+            {
+                if (Format != null) return String.Format(Format, Value);
+                if (Converter != null) return Converter.ConvertToString(Value);
+                return Convert.ToString(Value);
+            }
+        }
+    }
+}
