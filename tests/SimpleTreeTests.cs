@@ -50,5 +50,38 @@ namespace Tests
                 Assert.Null(tree.FindRow(new Part(null, "Wheel")));
             }
         }
+
+        [Fact]
+        public void TypingTheStartOfAShownPartSelectsIt()
+        {
+            using (MainForm form = new MainForm())
+            {
+                VirtualTree tree = Field<VirtualTree>(form, "_virtualTree");
+                ClickGlyph(tree, 1);
+
+                Type(tree, "wa");
+
+                Assert.Equal("Water Pump", ((Part)tree.SelectedItem).Name);
+            }
+        }
+
+        [Fact]
+        public void F12TurnsTheFormAndTreeRightToLeftAndBack()
+        {
+            using (MainForm form = new MainForm())
+            {
+                VirtualTree tree = Field<VirtualTree>(form, "_virtualTree");
+
+                PressCommandKey(form, Keys.F12);
+                Render(tree);
+                Assert.Equal(RightToLeft.Yes, form.RightToLeft);
+                Assert.True(RowWidget(tree, 0).GlyphBounds.Left > tree.ClientSize.Width / 2);
+
+                PressCommandKey(form, Keys.F12);
+                Render(tree);
+                Assert.Equal(RightToLeft.No, form.RightToLeft);
+                Assert.True(RowWidget(tree, 0).GlyphBounds.Left < tree.ClientSize.Width / 2);
+            }
+        }
     }
 }

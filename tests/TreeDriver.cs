@@ -29,18 +29,51 @@ namespace Tests
             return texts.ToArray();
         }
 
-        public static void ClickGlyph(VirtualTree tree, int index)
+        public static RowWidget RowWidget(VirtualTree tree, int index)
         {
             Row row = tree.RowAt(index);
-            Rectangle glyph = tree.GetRowWidgets().Find(w => w.Row == row).GlyphBounds;
+            return tree.GetRowWidgets().Find(w => w.Row == row);
+        }
+
+        public static void ClickGlyph(VirtualTree tree, int index)
+        {
+            Rectangle glyph = RowWidget(tree, index).GlyphBounds;
             Click(tree, new Point(glyph.Left + glyph.Width / 2, glyph.Top + glyph.Height / 2));
         }
 
         public static void ClickText(VirtualTree tree, int index)
         {
-            Row row = tree.RowAt(index);
-            Rectangle glyph = tree.GetRowWidgets().Find(w => w.Row == row).GlyphBounds;
+            Rectangle glyph = RowWidget(tree, index).GlyphBounds;
             Click(tree, new Point(glyph.Right + 30, glyph.Top + glyph.Height / 2));
+        }
+
+        /// <summary>
+        /// Paint the tree as it is on screen
+        /// </summary>
+        public static Bitmap Render(VirtualTree tree)
+        {
+            Bitmap bitmap = new Bitmap(tree.Width, tree.Height);
+            using (Graphics graphics = Graphics.FromImage(bitmap))
+            {
+                Invoke(tree, "OnPaint", new PaintEventArgs(graphics, new Rectangle(Point.Empty, tree.Size)));
+            }
+            return bitmap;
+        }
+
+        /// <summary>
+        /// The number of pixels of the colour in the area
+        /// </summary>
+        public static int CountPixels(Bitmap bitmap, Rectangle area, Color color)
+        {
+            int count = 0;
+            for (int x = area.Left; x < area.Right; x++)
+            {
+                for (int y = area.Top; y < area.Bottom; y++)
+                {
+                    if (bitmap.GetPixel(x, y).ToArgb() == color.ToArgb()) count++;
+                }
+            }
+            return count;
         }
 
         public static void Click(VirtualTree tree, Point point)
@@ -54,7 +87,25 @@ namespace Tests
             Invoke(control, "OnKeyDown", new KeyEventArgs(key));
         }
 
-        private static void Invoke(Control control, string method, object args)
+        public static void Type(Control control, string text)
+        {
+            foreach (char c in text)
+            {
+                Invoke(control, "OnKeyPress", new KeyPressEventArgs(c));
+            }
+        }
+
+        /// <summary>
+        /// Send a command key to a form, as Windows Forms does before the focused control sees it
+        /// </summary>
+        public static void PressCommandKey(Form form, Keys key)
+        {
+            Message message = new Message();
+            form.GetType().GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(form, new object[] { message, key });
+        }
+
+        public static void Invoke(Control control, string method, object args)
         {
             typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(control, new object[] { args });

@@ -16,10 +16,10 @@ namespace Infralution.Controls.VirtualTree.Samples.CustomTypeEditor
     public class StockLevelEditor : UITypeEditor
     {
         //
-        // renderers used for painting progress bars (only used when visual styles are enabled)
+        // renderers used for painting progress bars (only created and used when visual styles are enabled)
         //
-        static VisualStyleRenderer barRenderer = new VisualStyleRenderer(VisualStyleElement.ProgressBar.Bar.Normal);
-        static VisualStyleRenderer chunkRenderer = new VisualStyleRenderer(VisualStyleElement.ProgressBar.Chunk.Normal);
+        static VisualStyleRenderer barRenderer = VisualStyleRenderer.IsSupported ? new VisualStyleRenderer(VisualStyleElement.ProgressBar.Bar.Normal) : null;
+        static VisualStyleRenderer chunkRenderer = VisualStyleRenderer.IsSupported ? new VisualStyleRenderer(VisualStyleElement.ProgressBar.Chunk.Normal) : null;
 
         /// <summary>
         /// Return true indicating we support paint

@@ -95,13 +95,10 @@ namespace Infralution.Controls.VirtualTree
             {
                 if (cellBinding.Column == column)
                 {
-                    PropertyDescriptor property = GetProperty(row.Item, cellBinding.Field);
-                    if (property != null)
-                    {
-                        data.Value = property.GetValue(row.Item);
-                        data.Converter = property.Converter;
-                    }
-                    data.Format = cellBinding.Format;
+                    data.Binding = cellBinding;
+                    data.Property = GetProperty(row.Item, cellBinding.Field);
+                    if (data.Property != null)
+                        data.Value = data.Property.GetValue(row.Item);
                     return;
                 }
             }
@@ -130,7 +127,13 @@ namespace Infralution.Controls.VirtualTree
     /// </summary>
     public class ObjectCellBinding
     {
+        private readonly Style _style = new Style();
+        private bool _drawPreviewBorder = true;
+        private bool _showText = true;
+        private Size _previewSize = new Size(20, 14);
+
         public Column Column { get; set; }
+        public CellEditor Editor { get; set; }
 
         /// <summary>
         /// The property shown in the cell
@@ -141,6 +144,31 @@ namespace Infralution.Controls.VirtualTree
         /// A composite format for the value ("{0:dd MMM yyyy}"), or fixed text
         /// </summary>
         public string Format { get; set; }
+
+        /// <summary>
+        /// If true the value is painted by its property's UITypeEditor, where that can paint
+        /// </summary>
+        public bool ShowPreview { get; set; }
+
+        /// <summary>
+        /// The size of the preview; (0, 0) fills the cell inside the style's padding
+        /// </summary>
+        public Size PreviewSize { get { return _previewSize; } set { _previewSize = value; } }
+
+        public bool DrawPreviewBorder { get { return _drawPreviewBorder; } set { _drawPreviewBorder = value; } }
+
+        /// <summary>
+        /// If false only the preview is shown
+        /// </summary>
+        public bool ShowText { get { return _showText; } set { _showText = value; } }
+
+        /// <summary>
+        /// The style of the cells; its padding surrounds the preview
+        /// </summary>
+        public Style Style
+        {
+            get { return _style; }
+        }
     }
 
     /// <summary>

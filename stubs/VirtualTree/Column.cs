@@ -24,11 +24,13 @@ namespace Infralution.Controls.VirtualTree
         private int _width = 100;
         private bool _active = true;
         private bool _movable = true;
+        private bool _hidable = true;
 
         public string Name { get; set; }
         public string Caption { get; set; }
         public string DataField { get; set; }
         public bool Movable { get { return _movable; } set { _movable = value; } }
+        public bool Hidable { get { return _hidable; } set { _hidable = value; } }
         public ColumnAutoSizePolicy AutoSizePolicy { get; set; }
 
         /// <summary>
@@ -36,6 +38,11 @@ namespace Infralution.Controls.VirtualTree
         /// enough for the content of the rows on screen.
         /// </summary>
         public int Width { get { return _width; } set { _width = value; } }
+
+        /// <summary>
+        /// The column is never shown narrower than this
+        /// </summary>
+        public int MinWidth { get; set; }
 
         /// <summary>
         /// Only active columns are shown

@@ -32,6 +32,7 @@ namespace Infralution.Controls.VirtualTree
     public delegate void GetParentHandler(object sender, GetParentEventArgs e);
     public delegate void GetCellDataHandler(object sender, GetCellDataEventArgs e);
     public delegate void GetRowDataHandler(object sender, GetRowDataEventArgs e);
+    public delegate void TextSearchHandler(object sender, TextSearchEventArgs e);
 
     /// <summary>
     /// Asks for the children list of a row
@@ -102,5 +103,23 @@ namespace Infralution.Controls.VirtualTree
 
         public Row Row { get { return _row; } }
         public RowData RowData { get { return _rowData; } }
+    }
+
+    /// <summary>
+    /// Tells of text typed into the tree, with the row the tree found for it; a handler may give
+    /// another row
+    /// </summary>
+    public class TextSearchEventArgs : EventArgs
+    {
+        private readonly string _text;
+
+        public TextSearchEventArgs(string text, Row row)
+        {
+            _text = text;
+            Row = row;
+        }
+
+        public string Text { get { return _text; } }
+        public Row Row { get; set; }
     }
 }

@@ -6,6 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Drawing.Design;
 
 namespace Infralution.Controls.VirtualTree
 {
@@ -227,17 +228,31 @@ namespace Infralution.Controls.VirtualTree
     {
         public object Value { get; set; }
 
-        // how the cell binding turns the value into text
-        internal string Format;
-        internal TypeConverter Converter;
+        // the cell binding and the property the value was read through, if any
+        internal ObjectCellBinding Binding;
+        internal PropertyDescriptor Property;
 
         internal string Text
         {
             get
             {
-                if (Format != null) return String.Format(Format, Value);
-                if (Converter != null) return Converter.ConvertToString(Value);
+                if (Binding != null && Binding.Format != null) return String.Format(Binding.Format, Value);
+                if (Property != null) return Property.Converter.ConvertToString(Value);
                 return Convert.ToString(Value);
+            }
+        }
+
+        /// <summary>
+        /// The editor that paints a preview of the value, where the binding shows one and the
+        /// property's UITypeEditor can paint
+        /// </summary>
+        internal UITypeEditor PreviewEditor
+        {
+            get
+            {
+                if (Binding == null || !Binding.ShowPreview || Property == null) return null;
+                UITypeEditor editor = Property.GetEditor(typeof(UITypeEditor)) as UITypeEditor;
+                return (editor != null && editor.GetPaintValueSupported()) ? editor : null;
             }
         }
     }

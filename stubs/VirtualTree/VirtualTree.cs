@@ -19,6 +19,7 @@ namespace Infralution.Controls.VirtualTree
 
         private readonly ColumnList _columns = new ColumnList();
         private readonly RowBindingList _rowBindings = new RowBindingList();
+        private readonly CellEditorList _editors = new CellEditorList();
         private readonly VScrollBar _vScrollBar = new VScrollBar();
         private Dictionary<Row, RowWidget> _rowWidgets = new Dictionary<Row, RowWidget>();
         private object _dataSource;
@@ -35,6 +36,9 @@ namespace Infralution.Controls.VirtualTree
         private Style _headerStyle;
         private Style _headerHotStyle;
         private Style _headerPressedStyle;
+        private CellWidget _hotCellWidget;
+        private string _searchText = String.Empty;
+        private int _lastSearchKeyTime;
 
         public VirtualTree()
         {
@@ -54,6 +58,7 @@ namespace Infralution.Controls.VirtualTree
         public event GetCellDataHandler GetCellData;
         public event GetRowDataHandler GetRowData;
         public event EventHandler SelectionChanged;
+        public event TextSearchHandler TextSearch;
 
         #endregion
 
@@ -67,6 +72,11 @@ namespace Infralution.Controls.VirtualTree
         public RowBindingList RowBindings
         {
             get { return _rowBindings; }
+        }
+
+        public CellEditorList Editors
+        {
+            get { return _editors; }
         }
 
         /// <summary>
@@ -131,6 +141,9 @@ namespace Infralution.Controls.VirtualTree
 
         public SelectionMode SelectionMode { get; set; }
 
+        /// <summary>
+        /// If true, typed text selects the first row shown whose main cell starts with it
+        /// </summary>
         public bool TextSearchEnabled { get; set; }
 
         /// <summary>
@@ -500,11 +513,11 @@ namespace Infralution.Controls.VirtualTree
         /// </summary>
         private void LayoutColumns(Graphics graphics, List<RowWidget> rowWidgets)
         {
+            Rectangle rows = new Rectangle(0, 0, ClientSize.Width - (_vScrollBar.Visible ? _vScrollBar.Width : 0), 1);
             int left = 0;
             foreach (Column column in ActiveColumns)
             {
-                column.Left = left;
-                column.DisplayWidth = column.Width;
+                column.DisplayWidth = Math.Max(column.Width, column.MinWidth);
                 if (column.AutoSizePolicy != ColumnAutoSizePolicy.Manual)
                 {
                     foreach (RowWidget rowWidget in rowWidgets)
@@ -512,6 +525,7 @@ namespace Infralution.Controls.VirtualTree
                         column.DisplayWidth = Math.Max(column.DisplayWidth, rowWidget.GetCellWidget(column).GetPreferredWidth(graphics));
                     }
                 }
+                column.Left = Mirror(new Rectangle(left, 0, column.DisplayWidth, 1), rows).Left;
                 left += column.DisplayWidth;
             }
         }
@@ -537,6 +551,10 @@ namespace Infralution.Controls.VirtualTree
 
         private void PaintHeaders(Graphics graphics)
         {
+            using (Brush brush = new SolidBrush(_headerStyle.BackColor))
+            {
+                graphics.FillRectangle(brush, 0, 0, ClientSize.Width, _headerHeight);
+            }
             foreach (Column column in ActiveColumns)
             {
                 Rectangle bounds = new Rectangle(column.Left, 0, column.DisplayWidth, _headerHeight);
@@ -545,8 +563,62 @@ namespace Infralution.Controls.VirtualTree
                     graphics.FillRectangle(brush, bounds);
                 }
                 ControlPaint.DrawBorder3D(graphics, bounds, Border3DStyle.Etched, Border3DSide.Right | Border3DSide.Bottom);
-                TextRenderer.DrawText(graphics, column.Caption, _headerStyle.Font, bounds, _headerStyle.ForeColor,
-                    TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix);
+                DrawText(graphics, column.Caption, _headerStyle, bounds);
+            }
+        }
+
+        /// <summary>
+        /// True where the tree is laid out right to left, mirrored
+        /// </summary>
+        private bool Mirrored
+        {
+            get { return RightToLeft == RightToLeft.Yes; }
+        }
+
+        /// <summary>
+        /// Mirror a rectangle placed from the left within another, where the tree is laid out
+        /// right to left
+        /// </summary>
+        internal Rectangle Mirror(Rectangle bounds, Rectangle within)
+        {
+            if (Mirrored)
+                bounds.X = within.Left + within.Right - bounds.Right;
+            return bounds;
+        }
+
+        protected override void OnRightToLeftChanged(EventArgs e)
+        {
+            base.OnRightToLeftChanged(e);
+            Invalidate();
+        }
+
+        /// <summary>
+        /// Draw text on one line, centred vertically, in the style's font, colour and alignment
+        /// </summary>
+        internal void DrawText(Graphics graphics, string text, Style style, Rectangle bounds)
+        {
+            using (StringFormat format = new StringFormat(StringFormatFlags.NoWrap))
+            using (Brush brush = new SolidBrush(style.ForeColor))
+            {
+                format.LineAlignment = StringAlignment.Center;
+                format.Alignment = style.HorzAlignment;
+                format.Trimming = StringTrimming.EllipsisCharacter;
+                if (Mirrored)
+                    format.FormatFlags |= StringFormatFlags.DirectionRightToLeft;
+                graphics.DrawString(text, style.Font, brush, bounds, format);
+                if (style.Font.Underline)
+                {
+                    // Mono's GDI+ leaves the underline out, so it is drawn here
+                    SizeF size = graphics.MeasureString(text, style.Font);
+                    int width = Math.Min(bounds.Width, (int)size.Width);
+                    int alignment = Mirrored ? 2 - (int)style.HorzAlignment : (int)style.HorzAlignment;
+                    int left = bounds.Left + (bounds.Width - width) * alignment / 2;
+                    int y = bounds.Top + (bounds.Height + (int)size.Height) / 2 - 2;
+                    using (Pen pen = new Pen(style.ForeColor))
+                    {
+                        graphics.DrawLine(pen, left + 2, y, left + width - 2, y);
+                    }
+                }
             }
         }
 
@@ -576,6 +648,32 @@ namespace Infralution.Controls.VirtualTree
                 SetExpanded(rowWidget.Row, !rowWidget.Row.Expanded);
             else
                 SelectedRow = rowWidget.Row;
+        }
+
+        /// <summary>
+        /// Tell the cells as the mouse moves into and out of them
+        /// </summary>
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            RowWidget rowWidget = RowWidgetAt(e.Location);
+            SetHotCellWidget((rowWidget == null) ? null : rowWidget.CellWidgetAt(e.Location), e);
+        }
+
+        protected override void OnMouseLeave(EventArgs e)
+        {
+            base.OnMouseLeave(e);
+            SetHotCellWidget(null, null);
+        }
+
+        private void SetHotCellWidget(CellWidget cellWidget, MouseEventArgs e)
+        {
+            if (cellWidget == _hotCellWidget) return;
+            if (_hotCellWidget != null)
+                _hotCellWidget.OnMouseLeave(EventArgs.Empty);
+            _hotCellWidget = cellWidget;
+            if (cellWidget != null)
+                cellWidget.OnMouseEnter(e);
         }
 
         protected override void OnMouseWheel(MouseEventArgs e)
@@ -625,6 +723,36 @@ namespace Infralution.Controls.VirtualTree
                     if (row != null) SetExpanded(row, false);
                     break;
             }
+        }
+
+        /// <summary>
+        /// Search for the text typed in quick succession: raise TextSearch with the first row shown
+        /// whose main cell text starts with it, then select the row the event gives
+        /// </summary>
+        protected override void OnKeyPress(KeyPressEventArgs e)
+        {
+            base.OnKeyPress(e);
+            if (!TextSearchEnabled || _rootRow == null || Char.IsControl(e.KeyChar)) return;
+            if (Environment.TickCount - _lastSearchKeyTime > 1000)
+                _searchText = String.Empty;
+            _lastSearchKeyTime = Environment.TickCount;
+            _searchText += e.KeyChar;
+            Row found = null;
+            for (int index = 0; index < VisibleRowCount && found == null; index++)
+            {
+                Row row = RowAt(index);
+                if (GetCellDataForRow(row, MainColumn).Text.StartsWith(_searchText, StringComparison.CurrentCultureIgnoreCase))
+                    found = row;
+            }
+            TextSearchEventArgs args = new TextSearchEventArgs(_searchText, found);
+            if (TextSearch != null)
+                TextSearch(this, args);
+            if (args.Row != null)
+            {
+                SelectedRow = args.Row;
+                EnsureVisible(IndexOfRow(args.Row));
+            }
+            e.Handled = true;
         }
 
         /// <summary>

@@ -1,7 +1,9 @@
 // Stands in for the tree control's RowWidget and CellWidget, which draw the rows and cells on screen.
 // Only the members the samples call.
+using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Design;
 using System.Windows.Forms;
 
 namespace Infralution.Controls.VirtualTree
@@ -63,7 +65,11 @@ namespace Infralution.Controls.VirtualTree
         /// </summary>
         internal Rectangle GlyphBounds
         {
-            get { return new Rectangle(_tree.MainColumn.Left + Indent, Bounds.Top, VirtualTree.IndentWidth, Bounds.Height); }
+            get
+            {
+                Rectangle main = GetCellWidget(_tree.MainColumn).Bounds;
+                return _tree.Mirror(new Rectangle(main.Left + Indent, main.Top, VirtualTree.IndentWidth, main.Height), main);
+            }
         }
 
         internal CellWidget GetCellWidget(Column column)
@@ -75,6 +81,19 @@ namespace Infralution.Controls.VirtualTree
                 _cellWidgets[column] = widget;
             }
             return widget;
+        }
+
+        /// <summary>
+        /// The widget of the cell at the given point, or null
+        /// </summary>
+        internal CellWidget CellWidgetAt(Point point)
+        {
+            foreach (Column column in _tree.ActiveColumns)
+            {
+                CellWidget widget = GetCellWidget(column);
+                if (widget.Bounds.Contains(point)) return widget;
+            }
+            return null;
         }
 
         internal void Paint(Graphics graphics)
@@ -96,8 +115,6 @@ namespace Infralution.Controls.VirtualTree
     /// </summary>
     public class CellWidget
     {
-        private const TextFormatFlags TextFlags =
-            TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix | TextFormatFlags.SingleLine;
         private readonly RowWidget _rowWidget;
         private readonly Column _column;
 
@@ -126,38 +143,97 @@ namespace Infralution.Controls.VirtualTree
         }
 
         /// <summary>
+        /// Called when the mouse moves into the cell
+        /// </summary>
+        public virtual void OnMouseEnter(MouseEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Called when the mouse leaves the cell
+        /// </summary>
+        public virtual void OnMouseLeave(EventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Repaint the cell
+        /// </summary>
+        public void Invalidate()
+        {
+            Tree.Invalidate(Bounds);
+        }
+
+        /// <summary>
         /// The width the cell needs to show all its content
         /// </summary>
         internal int GetPreferredWidth(Graphics graphics)
         {
-            int width = TextRenderer.MeasureText(graphics, Text, GetUnselectedStyle().Font).Width + 4;
+            string text = Tree.GetCellDataForRow(_rowWidget.Row, _column).Text;
+            int width = (int)graphics.MeasureString(text, GetUnselectedStyle().Font).Width + 4;
             return (_column == Tree.MainColumn) ? width + ContentLeft : width;
         }
 
+        /// <summary>
+        /// Paint the cell. Its parts are placed from the left, then mirrored where the tree is laid
+        /// out right to left.
+        /// </summary>
         internal void Paint(Graphics graphics)
         {
             bool selected = _rowWidget.Selected;
             Style style = selected ? Tree.RowSelectedStyle : GetUnselectedStyle();
-            Rectangle bounds = Bounds;
+            Rectangle cell = Bounds;
             if (!selected)
             {
                 using (Brush brush = new SolidBrush(style.BackColor))
                 {
-                    graphics.FillRectangle(brush, bounds);
+                    graphics.FillRectangle(brush, cell);
                 }
             }
+            Rectangle content = cell;
             if (_column == Tree.MainColumn)
             {
-                PaintGlyphAndIcon(graphics, style);
-                bounds.X += ContentLeft;
-                bounds.Width -= ContentLeft;
+                PaintGlyphAndIcon(graphics, style, cell);
+                content.X += ContentLeft;
+                content.Width -= ContentLeft;
             }
-            TextRenderer.DrawText(graphics, Text, style.Font, bounds, style.ForeColor, TextFlags);
+            CellData data = Tree.GetCellDataForRow(_rowWidget.Row, _column);
+            UITypeEditor editor = data.PreviewEditor;
+            if (editor != null)
+            {
+                int previewWidth = PaintPreview(graphics, style, Tree.Mirror(content, cell), data, editor);
+                if (!data.Binding.ShowText) return;
+                content.X += previewWidth;
+                content.Width -= previewWidth;
+            }
+            Tree.DrawText(graphics, data.Text, style, Tree.Mirror(content, cell));
         }
 
-        private string Text
+        /// <summary>
+        /// Paint the value through its editor, inside the binding's padding
+        /// </summary>
+        /// <returns>The width the preview takes from the cell's content</returns>
+        private int PaintPreview(Graphics graphics, Style style, Rectangle bounds, CellData data, UITypeEditor editor)
         {
-            get { return Tree.GetCellDataForRow(_rowWidget.Row, _column).Text; }
+            ObjectCellBinding binding = data.Binding;
+            Padding padding = binding.Style.Padding;
+            Rectangle area = new Rectangle(bounds.X + padding.Left, bounds.Y + padding.Top,
+                bounds.Width - padding.Horizontal, bounds.Height - padding.Vertical);
+            Rectangle preview = area;
+            if (!binding.PreviewSize.IsEmpty)
+            {
+                preview = Tree.Mirror(new Rectangle(area.X + 1, area.Y + (area.Height - binding.PreviewSize.Height) / 2,
+                    binding.PreviewSize.Width, binding.PreviewSize.Height), area);
+            }
+            editor.PaintValue(new PaintValueEventArgs(null, data.Value, graphics, preview));
+            if (binding.DrawPreviewBorder)
+            {
+                using (Pen pen = new Pen(style.ForeColor))
+                {
+                    graphics.DrawRectangle(pen, preview.X, preview.Y, preview.Width - 1, preview.Height - 1);
+                }
+            }
+            return padding.Left + preview.Width + 3;
         }
 
         /// <summary>
@@ -168,7 +244,7 @@ namespace Infralution.Controls.VirtualTree
             get { return _rowWidget.Indent + VirtualTree.IndentWidth + 18; }
         }
 
-        private void PaintGlyphAndIcon(Graphics graphics, Style style)
+        private void PaintGlyphAndIcon(Graphics graphics, Style style, Rectangle cell)
         {
             Row row = _rowWidget.Row;
             Rectangle glyph = _rowWidget.GlyphBounds;
@@ -184,7 +260,8 @@ namespace Infralution.Controls.VirtualTree
                 }
             }
             RowData data = Tree.GetRowDataForRow(row);
-            Rectangle iconBounds = new Rectangle(glyph.Right, glyph.Top + (glyph.Height - 16) / 2, 16, 16);
+            Rectangle iconBounds = Tree.Mirror(new Rectangle(cell.Left + _rowWidget.Indent + VirtualTree.IndentWidth,
+                glyph.Top + (glyph.Height - 16) / 2, 16, 16), cell);
             Icon icon = (row.Expanded && data.ExpandedIcon != null) ? data.ExpandedIcon : data.Icon;
             Image image = (row.Expanded && data.ExpandedImage != null) ? data.ExpandedImage : data.Image;
             if (icon != null)
