@@ -1,4 +1,7 @@
+using System;
 using System.Drawing;
+using System.Windows.Forms;
+using Infralution.Controls;
 using Infralution.Controls.VirtualTree;
 using Infralution.Controls.VirtualTree.Samples.CustomTypeEditor;
 using Xunit;
@@ -25,6 +28,71 @@ namespace Tests
                 Assert.Equal(80 * barArea / 100, BarLength(bitmap, RowWidget(tree, 3).Bounds));
                 Assert.Equal(5 * barArea / 100, BarLength(bitmap, RowWidget(tree, 8).Bounds));
             }
+        }
+
+        [Fact]
+        public void EditingAStockLevelStoresWhatTheDialogGivesOnOkOnly()
+        {
+            using (MainForm form = new MainForm())
+            {
+                form.Show();
+                VirtualTree tree = Field<VirtualTree>(form, "_virtualTree");
+                Part engine = (Part)tree.RowAt(1).Item;
+                Rectangle engineRow = RowWidget(tree, 1).Bounds;
+                int barBefore = BarLength(Render(tree), engineRow);
+                string dialogText = null;
+                int dialogLevel = 0;
+
+                EditStockLevel(form, tree, delegate(StockLevelForm dialog)
+                {
+                    dialogText = Field<Label>(dialog, "_label").Text;
+                    dialogLevel = dialog.StockLevel;
+                    dialog.StockLevel = 60;
+                    return DialogResult.OK;
+                });
+                Assert.Equal("Stock levels for: Engine", dialogText);
+                Assert.Equal(10, dialogLevel);
+                Assert.Equal(60, engine.StockLevel);
+                Assert.True(BarLength(Render(tree), engineRow) > barBefore);
+
+                EditStockLevel(form, tree, delegate(StockLevelForm dialog)
+                {
+                    dialog.StockLevel = 90;
+                    return DialogResult.Cancel;
+                });
+                Assert.Equal(60, engine.StockLevel);
+            }
+        }
+
+        /// <summary>
+        /// Select Engine, click its Stock Level cell, then the edit box's button, and answer the
+        /// dialog that opens
+        /// </summary>
+        private static void EditStockLevel(MainForm form, VirtualTree tree, Func<StockLevelForm, DialogResult> answer)
+        {
+            ClickText(tree, 1);
+            Rectangle cell = RowWidget(tree, 1).GetCellWidget(Field<Column>(form, "colStockLevel")).Bounds;
+            Click(tree, new Point(cell.Left + cell.Width / 2, cell.Top + cell.Height / 2));
+            UniversalEditBox editBox = Field<UniversalEditBox>(form, "_stockEditBox");
+            Assert.Same(tree, editBox.Parent);
+            Timer timer = new Timer();
+            timer.Interval = 50;
+            timer.Tick += delegate
+            {
+                foreach (Form open in Application.OpenForms)
+                {
+                    StockLevelForm dialog = open as StockLevelForm;
+                    if (dialog != null && dialog.Visible)
+                    {
+                        timer.Stop();
+                        dialog.DialogResult = answer(dialog);
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+            Invoke(editBox, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, editBox.Width - 5, editBox.Height / 2, 0));
+            timer.Dispose();
         }
 
         private static int BarLength(Bitmap bitmap, Rectangle row)

@@ -25,6 +25,11 @@ namespace Infralution.Controls.VirtualTree
         internal abstract void GetCellData(Row row, Column column, CellData data);
 
         internal abstract void GetRowData(Row row, RowData data);
+
+        /// <summary>
+        /// Store a value edited in a cell in the row's item
+        /// </summary>
+        public abstract void SetCellValue(Row row, Column column, object oldValue, object newValue);
     }
 
     /// <summary>
@@ -91,17 +96,31 @@ namespace Infralution.Controls.VirtualTree
 
         internal override void GetCellData(Row row, Column column, CellData data)
         {
+            data.Binding = GetCellBinding(column);
+            if (data.Binding == null) return;
+            data.Property = GetProperty(row.Item, data.Binding.Field);
+            if (data.Property != null)
+                data.Value = data.Property.GetValue(row.Item);
+        }
+
+        /// <summary>
+        /// Set the property the column's cell binding names
+        /// </summary>
+        public override void SetCellValue(Row row, Column column, object oldValue, object newValue)
+        {
+            ObjectCellBinding cellBinding = GetCellBinding(column);
+            PropertyDescriptor property = (cellBinding == null) ? null : GetProperty(row.Item, cellBinding.Field);
+            if (property != null)
+                property.SetValue(row.Item, newValue);
+        }
+
+        internal ObjectCellBinding GetCellBinding(Column column)
+        {
             foreach (ObjectCellBinding cellBinding in _cellBindings)
             {
-                if (cellBinding.Column == column)
-                {
-                    data.Binding = cellBinding;
-                    data.Property = GetProperty(row.Item, cellBinding.Field);
-                    if (data.Property != null)
-                        data.Value = data.Property.GetValue(row.Item);
-                    return;
-                }
+                if (cellBinding.Column == column) return cellBinding;
             }
+            return null;
         }
 
         internal override void GetRowData(Row row, RowData data)

@@ -33,6 +33,7 @@ namespace Infralution.Controls.VirtualTree
     public delegate void GetCellDataHandler(object sender, GetCellDataEventArgs e);
     public delegate void GetRowDataHandler(object sender, GetRowDataEventArgs e);
     public delegate void TextSearchHandler(object sender, TextSearchEventArgs e);
+    public delegate void SetCellValueHandler(object sender, SetCellValueEventArgs e);
 
     /// <summary>
     /// Asks for the children list of a row
@@ -121,5 +122,29 @@ namespace Infralution.Controls.VirtualTree
 
         public string Text { get { return _text; } }
         public Row Row { get; set; }
+    }
+
+    /// <summary>
+    /// Asks for a value edited in a cell to be stored
+    /// </summary>
+    public class SetCellValueEventArgs : EventArgs
+    {
+        private readonly Row _row;
+        private readonly Column _column;
+        private readonly object _oldValue;
+        private readonly object _newValue;
+
+        public SetCellValueEventArgs(Row row, Column column, object oldValue, object newValue)
+        {
+            _row = row;
+            _column = column;
+            _oldValue = oldValue;
+            _newValue = newValue;
+        }
+
+        public Row Row { get { return _row; } }
+        public Column Column { get { return _column; } }
+        public object OldValue { get { return _oldValue; } }
+        public object NewValue { get { return _newValue; } }
     }
 }

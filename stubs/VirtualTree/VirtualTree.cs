@@ -13,7 +13,7 @@ namespace Infralution.Controls.VirtualTree
     /// <summary>
     /// A tree of rows with columns, which reads only the rows on screen from their lists
     /// </summary>
-    public class VirtualTree : Control, ISupportInitialize
+    public partial class VirtualTree : Control, ISupportInitialize
     {
         internal const int IndentWidth = 16;
 
@@ -644,9 +644,10 @@ namespace Infralution.Controls.VirtualTree
             Focus();
             RowWidget rowWidget = RowWidgetAt(e.Location);
             if (rowWidget == null) return;
+            CellWidget cellWidget = rowWidget.CellWidgetAt(e.Location);
             if (rowWidget.GlyphBounds.Contains(e.Location) && rowWidget.Row.Expandable)
                 SetExpanded(rowWidget.Row, !rowWidget.Row.Expanded);
-            else
+            else if (rowWidget.Row != _selectedRow || cellWidget == null || !EditCell(rowWidget.Row, cellWidget.Column))
                 SelectedRow = rowWidget.Row;
         }
 
@@ -721,6 +722,9 @@ namespace Infralution.Controls.VirtualTree
                 case Keys.Subtract:
                 case Keys.OemMinus:
                     if (row != null) SetExpanded(row, false);
+                    break;
+                case Keys.F2:
+                    if (row != null) ActiveColumns.Find(column => EditCell(row, column));
                     break;
             }
         }

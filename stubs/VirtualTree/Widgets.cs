@@ -129,6 +129,11 @@ namespace Infralution.Controls.VirtualTree
             get { return _rowWidget.Tree; }
         }
 
+        internal Column Column
+        {
+            get { return _column; }
+        }
+
         internal Rectangle Bounds
         {
             get { return new Rectangle(_column.Left, _rowWidget.Bounds.Top, _column.DisplayWidth, _rowWidget.Bounds.Height); }
