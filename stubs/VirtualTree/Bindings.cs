@@ -94,6 +94,16 @@ namespace Infralution.Controls.VirtualTree
             return GetPropertyValue(item, ParentProperty);
         }
 
+        /// <summary>
+        /// Set the item's ParentProperty, where the binding names one
+        /// </summary>
+        internal void SetParent(object item, object parent)
+        {
+            PropertyDescriptor property = GetProperty(item, ParentProperty);
+            if (property != null)
+                property.SetValue(item, parent);
+        }
+
         internal override void GetCellData(Row row, Column column, CellData data)
         {
             data.Binding = GetCellBinding(column);

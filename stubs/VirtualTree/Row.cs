@@ -18,13 +18,13 @@ namespace Infralution.Controls.VirtualTree
         private readonly VirtualTree _tree;
         private readonly Row _parentRow;
         private readonly object _item;
-        private readonly int _childIndex;
+        private int _childIndex;
         private IList _childList;
         private bool _childListRead;
         private bool _expanded;
         private RowBinding _binding;
         private bool _bindingFound;
-        private readonly Dictionary<int, Row> _childRows = new Dictionary<int, Row>();
+        private Dictionary<int, Row> _childRows = new Dictionary<int, Row>();
 
         internal Row(VirtualTree tree, Row parentRow, object item, int childIndex)
         {
@@ -138,6 +138,27 @@ namespace Infralution.Controls.VirtualTree
                 _childRows[index] = row;
             }
             return row;
+        }
+
+        /// <summary>
+        /// Read the children list again after it changed. The rows of children that are expanded
+        /// or selected are kept where their items are still in the list.
+        /// </summary>
+        internal void Reload()
+        {
+            _childList = _tree.GetChildrenForRow(this);
+            _childListRead = true;
+            Dictionary<int, Row> childRows = new Dictionary<int, Row>();
+            foreach (Row row in _childRows.Values)
+            {
+                if (!row._expanded && row != _tree.SelectedRow) continue;
+                int index = (_childList == null) ? -1 : _childList.IndexOf(row.Item);
+                if (index < 0 || childRows.ContainsKey(index)) continue;
+                row._childIndex = index;
+                childRows[index] = row;
+            }
+            _childRows = childRows;
+            _expanded = _expanded && ChildCount > 0;
         }
 
         /// <summary>

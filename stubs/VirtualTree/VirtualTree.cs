@@ -44,6 +44,7 @@ namespace Infralution.Controls.VirtualTree
         {
             SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer |
                 ControlStyles.ResizeRedraw | ControlStyles.UserPaint | ControlStyles.Selectable, true);
+            AllowDrop = true;
             _vScrollBar.Dock = DockStyle.Right;
             _vScrollBar.Visible = false;
             _vScrollBar.ValueChanged += delegate { Invalidate(); };
@@ -544,6 +545,7 @@ namespace Infralution.Controls.VirtualTree
             {
                 rowWidget.Paint(graphics);
             }
+            PaintDropMark(graphics, rowWidgets);
             if (_showColumnHeaders)
                 PaintHeaders(graphics);
             base.OnPaint(e);
@@ -644,6 +646,7 @@ namespace Infralution.Controls.VirtualTree
             Focus();
             RowWidget rowWidget = RowWidgetAt(e.Location);
             if (rowWidget == null) return;
+            StartDrag(rowWidget.Row, e);
             CellWidget cellWidget = rowWidget.CellWidgetAt(e.Location);
             if (rowWidget.GlyphBounds.Contains(e.Location) && rowWidget.Row.Expandable)
                 SetExpanded(rowWidget.Row, !rowWidget.Row.Expanded);
@@ -657,6 +660,7 @@ namespace Infralution.Controls.VirtualTree
         protected override void OnMouseMove(MouseEventArgs e)
         {
             base.OnMouseMove(e);
+            DragRowIfMoved(e);
             RowWidget rowWidget = RowWidgetAt(e.Location);
             SetHotCellWidget((rowWidget == null) ? null : rowWidget.CellWidgetAt(e.Location), e);
         }
