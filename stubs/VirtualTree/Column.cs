@@ -1,5 +1,6 @@
 // Stands in for the tree control's Column and its collection. Only the members the samples call.
 using System.Collections.ObjectModel;
+using System.ComponentModel;
 
 namespace Infralution.Controls.VirtualTree
 {
@@ -25,6 +26,9 @@ namespace Infralution.Controls.VirtualTree
         private bool _active = true;
         private bool _movable = true;
         private bool _hidable = true;
+        private bool _sortable = true;
+        private bool _resizable = true;
+        private readonly Style _cellStyle = new Style();
 
         public string Name { get; set; }
         public string Caption { get; set; }
@@ -32,6 +36,27 @@ namespace Infralution.Controls.VirtualTree
         public bool Movable { get { return _movable; } set { _movable = value; } }
         public bool Hidable { get { return _hidable; } set { _hidable = value; } }
         public ColumnAutoSizePolicy AutoSizePolicy { get; set; }
+        public bool Pinned { get; set; }
+
+        /// <summary>
+        /// If true a click on the header sorts the rows by the column
+        /// </summary>
+        public bool Sortable { get { return _sortable; } set { _sortable = value; } }
+
+        /// <summary>
+        /// If true the header's edge can be dragged to set the width
+        /// </summary>
+        public bool Resizable { get { return _resizable; } set { _resizable = value; } }
+
+        public ListSortDirection SortDirection { get; set; }
+
+        /// <summary>
+        /// The style of the column's cells: its HorzAlignment aligns their text
+        /// </summary>
+        public Style CellStyle
+        {
+            get { return _cellStyle; }
+        }
 
         /// <summary>
         /// The width set for the column. A column whose AutoSizePolicy is not Manual is shown wide

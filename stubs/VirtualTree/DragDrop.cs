@@ -67,6 +67,7 @@ namespace Infralution.Controls.VirtualTree
         {
             base.OnMouseUp(e);
             _dragStartRow = null;
+            HeaderMouseUp(e);
         }
 
         /// <summary>

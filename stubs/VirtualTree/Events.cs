@@ -18,6 +18,24 @@ namespace Infralution.Controls.VirtualTree
     }
 
     /// <summary>
+    /// The lines drawn between rows and columns
+    /// </summary>
+    public enum LineStyle
+    {
+        None,
+        VertLine
+    }
+
+    /// <summary>
+    /// The set of default styles the tree starts from
+    /// </summary>
+    public enum StyleTemplate
+    {
+        Default,
+        Windows
+    }
+
+    /// <summary>
     /// When a row shows the expand glyph
     /// </summary>
     public enum RowChildPolicy

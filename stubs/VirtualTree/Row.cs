@@ -85,7 +85,7 @@ namespace Infralution.Controls.VirtualTree
             {
                 if (!_childListRead)
                 {
-                    _childList = _tree.GetChildrenForRow(this);
+                    _childList = _tree.ReadChildren(this);
                     _childListRead = true;
                 }
                 return _childList;
@@ -146,7 +146,7 @@ namespace Infralution.Controls.VirtualTree
         /// </summary>
         internal void Reload()
         {
-            _childList = _tree.GetChildrenForRow(this);
+            _childList = _tree.ReadChildren(this);
             _childListRead = true;
             Dictionary<int, Row> childRows = new Dictionary<int, Row>();
             foreach (Row row in _childRows.Values)
@@ -217,7 +217,7 @@ namespace Infralution.Controls.VirtualTree
             return this == row || (_parentRow != null && _parentRow.IsWithin(row));
         }
 
-        private List<Row> ExpandedChildRows()
+        internal List<Row> ExpandedChildRows()
         {
             List<Row> rows = new List<Row>();
             foreach (Row row in _childRows.Values)

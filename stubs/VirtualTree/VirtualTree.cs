@@ -141,6 +141,11 @@ namespace Infralution.Controls.VirtualTree
         }
 
         public SelectionMode SelectionMode { get; set; }
+        public bool AllowMultiSelect { get; set; }
+        public bool EnableDragSelect { get; set; }
+        public Color LineColor { get; set; }
+        public LineStyle LineStyle { get; set; }
+        public StyleTemplate StyleTemplate { get; set; }
 
         /// <summary>
         /// If true, typed text selects the first row shown whose main cell starts with it
@@ -538,7 +543,7 @@ namespace Infralution.Controls.VirtualTree
             {
                 graphics.FillRectangle(brush, ClientRectangle);
             }
-            if (_rootRow == null || MainColumn == null) return;
+            if (MainColumn == null) return;
             List<RowWidget> rowWidgets = GetRowWidgets();
             LayoutColumns(graphics, rowWidgets);
             foreach (RowWidget rowWidget in rowWidgets)
@@ -549,24 +554,6 @@ namespace Infralution.Controls.VirtualTree
             if (_showColumnHeaders)
                 PaintHeaders(graphics);
             base.OnPaint(e);
-        }
-
-        private void PaintHeaders(Graphics graphics)
-        {
-            using (Brush brush = new SolidBrush(_headerStyle.BackColor))
-            {
-                graphics.FillRectangle(brush, 0, 0, ClientSize.Width, _headerHeight);
-            }
-            foreach (Column column in ActiveColumns)
-            {
-                Rectangle bounds = new Rectangle(column.Left, 0, column.DisplayWidth, _headerHeight);
-                using (Brush brush = new SolidBrush(_headerStyle.BackColor))
-                {
-                    graphics.FillRectangle(brush, bounds);
-                }
-                ControlPaint.DrawBorder3D(graphics, bounds, Border3DStyle.Etched, Border3DSide.Right | Border3DSide.Bottom);
-                DrawText(graphics, column.Caption, _headerStyle, bounds);
-            }
         }
 
         /// <summary>
@@ -597,13 +584,13 @@ namespace Infralution.Controls.VirtualTree
         /// <summary>
         /// Draw text on one line, centred vertically, in the style's font, colour and alignment
         /// </summary>
-        internal void DrawText(Graphics graphics, string text, Style style, Rectangle bounds)
+        internal void DrawText(Graphics graphics, string text, Style style, Rectangle bounds, StringAlignment alignment)
         {
             using (StringFormat format = new StringFormat(StringFormatFlags.NoWrap))
             using (Brush brush = new SolidBrush(style.ForeColor))
             {
                 format.LineAlignment = StringAlignment.Center;
-                format.Alignment = style.HorzAlignment;
+                format.Alignment = alignment;
                 format.Trimming = StringTrimming.EllipsisCharacter;
                 if (Mirrored)
                     format.FormatFlags |= StringFormatFlags.DirectionRightToLeft;
@@ -613,8 +600,8 @@ namespace Infralution.Controls.VirtualTree
                     // Mono's GDI+ leaves the underline out, so it is drawn here
                     SizeF size = graphics.MeasureString(text, style.Font);
                     int width = Math.Min(bounds.Width, (int)size.Width);
-                    int alignment = Mirrored ? 2 - (int)style.HorzAlignment : (int)style.HorzAlignment;
-                    int left = bounds.Left + (bounds.Width - width) * alignment / 2;
+                    int side = Mirrored ? 2 - (int)alignment : (int)alignment;
+                    int left = bounds.Left + (bounds.Width - width) * side / 2;
                     int y = bounds.Top + (bounds.Height + (int)size.Height) / 2 - 2;
                     using (Pen pen = new Pen(style.ForeColor))
                     {
@@ -644,6 +631,7 @@ namespace Infralution.Controls.VirtualTree
         {
             base.OnMouseDown(e);
             Focus();
+            if (HeaderMouseDown(e)) return;
             RowWidget rowWidget = RowWidgetAt(e.Location);
             if (rowWidget == null) return;
             StartDrag(rowWidget.Row, e);
@@ -660,6 +648,7 @@ namespace Infralution.Controls.VirtualTree
         protected override void OnMouseMove(MouseEventArgs e)
         {
             base.OnMouseMove(e);
+            if (HeaderMouseMove(e)) return;
             DragRowIfMoved(e);
             RowWidget rowWidget = RowWidgetAt(e.Location);
             SetHotCellWidget((rowWidget == null) ? null : rowWidget.CellWidgetAt(e.Location), e);

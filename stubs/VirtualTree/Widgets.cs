@@ -211,7 +211,7 @@ namespace Infralution.Controls.VirtualTree
                 content.X += previewWidth;
                 content.Width -= previewWidth;
             }
-            Tree.DrawText(graphics, data.Text, style, Tree.Mirror(content, cell));
+            Tree.DrawText(graphics, data.Text, style, Tree.Mirror(content, cell), _column.CellStyle.HorzAlignment);
         }
 
         /// <summary>
