@@ -75,24 +75,17 @@ namespace Tests
             Click(tree, new Point(cell.Left + cell.Width / 2, cell.Top + cell.Height / 2));
             UniversalEditBox editBox = Field<UniversalEditBox>(form, "_stockEditBox");
             Assert.Same(tree, editBox.Parent);
-            Timer timer = new Timer();
-            timer.Interval = 50;
-            timer.Tick += delegate
+            Answer(delegate
             {
-                foreach (Form open in Application.OpenForms)
-                {
-                    StockLevelForm dialog = open as StockLevelForm;
-                    if (dialog != null && dialog.Visible)
-                    {
-                        timer.Stop();
-                        dialog.DialogResult = answer(dialog);
-                        return;
-                    }
-                }
-            };
-            timer.Start();
-            Invoke(editBox, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, editBox.Width - 5, editBox.Height / 2, 0));
-            timer.Dispose();
+                Invoke(editBox, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, editBox.Width - 5, editBox.Height / 2, 0));
+            },
+            delegate(Form open)
+            {
+                StockLevelForm dialog = open as StockLevelForm;
+                if (dialog == null) return false;
+                dialog.DialogResult = answer(dialog);
+                return true;
+            });
         }
 
         private static int BarLength(Bitmap bitmap, Rectangle row)

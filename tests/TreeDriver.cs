@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -94,6 +95,41 @@ namespace Tests
             {
                 Application.DoEvents();
                 Thread.Sleep(20);
+            }
+        }
+
+        /// <summary>
+        /// Do something that opens windows, answering each as it shows until the answer says it is
+        /// done
+        /// </summary>
+        public static void Answer(Action action, Func<Form, bool> answer)
+        {
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer())
+            {
+                timer.Interval = 50;
+                timer.Tick += delegate
+                {
+                    foreach (Form open in Application.OpenForms.Cast<Form>().ToArray())
+                    {
+                        if (open.Visible && timer.Enabled && answer(open)) timer.Stop();
+                    }
+                };
+                timer.Start();
+                action();
+            }
+        }
+
+        /// <summary>
+        /// Click the button of a window that shows the text
+        /// </summary>
+        public static void ClickButton(Control window, string text)
+        {
+            foreach (Control control in window.Controls)
+            {
+                if (control is Button && control.Text.Replace("&", "") == text)
+                    ((Button)control).PerformClick();
+                else
+                    ClickButton(control, text);
             }
         }
 

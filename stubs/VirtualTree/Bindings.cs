@@ -185,6 +185,7 @@ namespace Infralution.Controls.VirtualTree
         public Size PreviewSize { get { return _previewSize; } set { _previewSize = value; } }
 
         public bool DrawPreviewBorder { get { return _drawPreviewBorder; } set { _drawPreviewBorder = value; } }
+        public bool FormatValueText { get; set; }
 
         /// <summary>
         /// If false only the preview is shown

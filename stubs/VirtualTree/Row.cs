@@ -84,10 +84,7 @@ namespace Infralution.Controls.VirtualTree
             get
             {
                 if (!_childListRead)
-                {
-                    _childList = _tree.ReadChildren(this);
-                    _childListRead = true;
-                }
+                    SetChildList(_tree.ReadChildren(this));
                 return _childList;
             }
         }
@@ -121,6 +118,7 @@ namespace Infralution.Controls.VirtualTree
             {
                 if (value == _expanded) return;
                 _childRows.Clear();
+                SetChildList(null);
                 _childListRead = false;
                 _expanded = value && ChildCount > 0;
             }
@@ -146,8 +144,7 @@ namespace Infralution.Controls.VirtualTree
         /// </summary>
         internal void Reload()
         {
-            _childList = _tree.ReadChildren(this);
-            _childListRead = true;
+            SetChildList(_tree.ReadChildren(this));
             Dictionary<int, Row> childRows = new Dictionary<int, Row>();
             foreach (Row row in _childRows.Values)
             {
@@ -159,6 +156,27 @@ namespace Infralution.Controls.VirtualTree
             }
             _childRows = childRows;
             _expanded = _expanded && ChildCount > 0;
+        }
+
+        /// <summary>
+        /// Hold the children list; one that tells of its changes has the row read it again then
+        /// </summary>
+        private void SetChildList(IList list)
+        {
+            IBindingList bindingList = _childList as IBindingList;
+            if (bindingList != null)
+                bindingList.ListChanged -= OnChildListChanged;
+            _childList = list;
+            _childListRead = true;
+            bindingList = list as IBindingList;
+            if (bindingList != null)
+                bindingList.ListChanged += OnChildListChanged;
+        }
+
+        private void OnChildListChanged(object sender, ListChangedEventArgs e)
+        {
+            Reload();
+            _tree.UpdateRows();
         }
 
         /// <summary>

@@ -9,6 +9,14 @@ using System.Windows.Forms;
 namespace Infralution.Controls
 {
     /// <summary>
+    /// How a background image is drawn
+    /// </summary>
+    public enum ImageDrawMode
+    {
+        Tile
+    }
+
+    /// <summary>
     /// Drawing attributes for a part of a control
     /// </summary>
     public class Style

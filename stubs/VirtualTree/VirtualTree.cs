@@ -146,6 +146,13 @@ namespace Infralution.Controls.VirtualTree
         public Color LineColor { get; set; }
         public LineStyle LineStyle { get; set; }
         public StyleTemplate StyleTemplate { get; set; }
+        public ImageDrawMode BackgroundImageMode { get; set; }
+        public bool UseThemedHeaders { get; set; }
+
+        /// <summary>
+        /// If true the columns whose AutoSizePolicy is FillWidth take the width the others leave
+        /// </summary>
+        public bool AutoFitColumns { get; set; }
 
         /// <summary>
         /// If true, typed text selects the first row shown whose main cell starts with it
@@ -515,7 +522,7 @@ namespace Infralution.Controls.VirtualTree
 
         /// <summary>
         /// Set where each shown column is drawn. Columns that size to their content are made wide
-        /// enough for the rows on screen.
+        /// enough for the rows on screen; with AutoFitColumns a FillWidth column takes the width left.
         /// </summary>
         private void LayoutColumns(Graphics graphics, List<RowWidget> rowWidgets)
         {
@@ -524,13 +531,21 @@ namespace Infralution.Controls.VirtualTree
             foreach (Column column in ActiveColumns)
             {
                 column.DisplayWidth = Math.Max(column.Width, column.MinWidth);
-                if (column.AutoSizePolicy != ColumnAutoSizePolicy.Manual)
+                if (column.AutoSizePolicy != ColumnAutoSizePolicy.Manual && column.AutoSizePolicy != ColumnAutoSizePolicy.FillWidth)
                 {
                     foreach (RowWidget rowWidget in rowWidgets)
                     {
                         column.DisplayWidth = Math.Max(column.DisplayWidth, rowWidget.GetCellWidget(column).GetPreferredWidth(graphics));
                     }
                 }
+                left += column.DisplayWidth;
+            }
+            Column fill = ActiveColumns.Find(column => column.AutoSizePolicy == ColumnAutoSizePolicy.FillWidth);
+            if (AutoFitColumns && fill != null && left < rows.Width)
+                fill.DisplayWidth += rows.Width - left;
+            left = 0;
+            foreach (Column column in ActiveColumns)
+            {
                 column.Left = Mirror(new Rectangle(left, 0, column.DisplayWidth, 1), rows).Left;
                 left += column.DisplayWidth;
             }
