@@ -64,13 +64,7 @@ namespace Tests
                 AddVehicle(connection, "KKK-100", Model.Nissan, Color.Blue, new DateTime(2026, 12, 14), new DateTime(2025, 3, 2));
                 AddVehicle(connection, "BBB-200", Model.Toyota, Color.Red);
                 AddVehicle(connection, "XXX-300", Model.Ford, Color.Green);
-                DatabaseBrowserForm form = null;
-                Answer(delegate { form = new DatabaseBrowserForm(); }, delegate(Form open)
-                {
-                    ClickButton(open, "No");
-                    return true;
-                });
-                using (form)
+                using (DatabaseBrowserForm form = Start())
                 {
                     VirtualTree tree = Field<VirtualTree>(form, "_virtualTree");
                     Assert.Equal(new[] { "BBB-200", "KKK-100", "XXX-300" }, Shown(tree));
@@ -93,7 +87,21 @@ namespace Tests
             }
         }
 
-        private static void AddVehicle(VirtualConnection connection, string plate, Model model, Color color, params DateTime[] dates)
+        /// <summary>
+        /// Start the browser, answering No to "Generate Sample Data?"
+        /// </summary>
+        internal static DatabaseBrowserForm Start()
+        {
+            DatabaseBrowserForm form = null;
+            Answer(delegate { form = new DatabaseBrowserForm(); }, delegate(Form open)
+            {
+                ClickButton(open, "No");
+                return true;
+            });
+            return form;
+        }
+
+        internal static void AddVehicle(VirtualConnection connection, string plate, Model model, Color color, params DateTime[] dates)
         {
             Vehicle vehicle = (Vehicle)new VirtualRecordset(typeof(Vehicle), connection, "Vehicle", "ID", "SELECT * FROM Vehicle").AddNew();
             vehicle.NumberPlate = plate;
@@ -111,7 +119,7 @@ namespace Tests
             }
         }
 
-        private static string Text(VirtualTree tree, DatabaseBrowserForm form, int row, string column)
+        internal static string Text(VirtualTree tree, DatabaseBrowserForm form, int row, string column)
         {
             return tree.GetCellDataForRow(tree.RowAt(row), Field<Column>(form, column)).Text;
         }

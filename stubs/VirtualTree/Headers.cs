@@ -42,7 +42,7 @@ namespace Infralution.Controls.VirtualTree
         {
             if (!row.Expanded) return;
             row.Reload();
-            foreach (Row child in row.ExpandedChildRows())
+            foreach (Row child in row.ExpandedChildRows)
             {
                 ReloadExpanded(child);
             }

@@ -26,6 +26,11 @@ namespace Infralution.Controls.VirtualTree
         private bool _bindingFound;
         private Dictionary<int, Row> _childRows = new Dictionary<int, Row>();
 
+        /// <summary>
+        /// The child rows that are expanded, in order: only they add rows below their own
+        /// </summary>
+        private List<Row> _expandedChildRows = new List<Row>();
+
         internal Row(VirtualTree tree, Row parentRow, object item, int childIndex)
         {
             _tree = tree;
@@ -118,9 +123,12 @@ namespace Infralution.Controls.VirtualTree
             {
                 if (value == _expanded) return;
                 _childRows.Clear();
+                _expandedChildRows.Clear();
                 SetChildList(null);
                 _childListRead = false;
                 _expanded = value && ChildCount > 0;
+                if (_parentRow != null)
+                    _parentRow.SetExpandedChildRows(_parentRow._childRows.Values);
             }
         }
 
@@ -155,7 +163,22 @@ namespace Infralution.Controls.VirtualTree
                 childRows[index] = row;
             }
             _childRows = childRows;
+            SetExpandedChildRows(childRows.Values);
             _expanded = _expanded && ChildCount > 0;
+        }
+
+        /// <summary>
+        /// Note which of the child rows are expanded
+        /// </summary>
+        private void SetExpandedChildRows(IEnumerable<Row> childRows)
+        {
+            List<Row> rows = new List<Row>();
+            foreach (Row row in childRows)
+            {
+                if (row._expanded) rows.Add(row);
+            }
+            rows.Sort(delegate(Row a, Row b) { return a.ChildIndex.CompareTo(b.ChildIndex); });
+            _expandedChildRows = rows;
         }
 
         /// <summary>
@@ -188,7 +211,7 @@ namespace Infralution.Controls.VirtualTree
             {
                 if (!_expanded) return 0;
                 int count = ChildCount;
-                foreach (Row row in _childRows.Values)
+                foreach (Row row in _expandedChildRows)
                 {
                     count += row.VisibleCount;
                 }
@@ -202,7 +225,7 @@ namespace Infralution.Controls.VirtualTree
         internal Row VisibleRow(int index)
         {
             int before = 0;
-            foreach (Row row in ExpandedChildRows())
+            foreach (Row row in _expandedChildRows)
             {
                 int position = row.ChildIndex + before;
                 if (index < position) break;
@@ -219,7 +242,7 @@ namespace Infralution.Controls.VirtualTree
         internal int RowsBefore(Row childRow)
         {
             int count = childRow.ChildIndex;
-            foreach (Row row in ExpandedChildRows())
+            foreach (Row row in _expandedChildRows)
             {
                 if (row.ChildIndex >= childRow.ChildIndex) break;
                 count += row.VisibleCount;
@@ -235,15 +258,9 @@ namespace Infralution.Controls.VirtualTree
             return this == row || (_parentRow != null && _parentRow.IsWithin(row));
         }
 
-        internal List<Row> ExpandedChildRows()
+        internal List<Row> ExpandedChildRows
         {
-            List<Row> rows = new List<Row>();
-            foreach (Row row in _childRows.Values)
-            {
-                if (row._expanded) rows.Add(row);
-            }
-            rows.Sort(delegate(Row a, Row b) { return a.ChildIndex.CompareTo(b.ChildIndex); });
-            return rows;
+            get { return _expandedChildRows; }
         }
     }
 

@@ -747,7 +747,6 @@ namespace Infralution.Controls.VirtualTree
             if (!TextSearchEnabled || _rootRow == null || Char.IsControl(e.KeyChar)) return;
             if (Environment.TickCount - _lastSearchKeyTime > 1000)
                 _searchText = String.Empty;
-            _lastSearchKeyTime = Environment.TickCount;
             _searchText += e.KeyChar;
             Row found = null;
             for (int index = 0; index < VisibleRowCount && found == null; index++)
@@ -764,6 +763,8 @@ namespace Infralution.Controls.VirtualTree
                 SelectedRow = args.Row;
                 EnsureVisible(IndexOfRow(args.Row));
             }
+            // the next character continues the text if it comes soon after this search ends
+            _lastSearchKeyTime = Environment.TickCount;
             e.Handled = true;
         }
 
