@@ -18,18 +18,19 @@ namespace Tests
         {
             using (TestDatabase database = new TestDatabase())
             {
-                int created = 0;
+                ProgressForm progress = null;
                 Answer(VehicleDatabase.Open, delegate(Form open)
                 {
                     if (open.Text == "Generate Sample Data?")
                         ClickButton(open, "Yes");
-                    if (!(open is ProgressForm)) return false;
-                    Match message = Regex.Match(((ProgressForm)open).Message, @"^Creating record (\d+) of 20000$");
-                    Assert.True(message.Success);
-                    created = int.Parse(message.Groups[1].Value);
+                    progress = open as ProgressForm;
+                    if (progress == null) return false;
                     ClickButton(open, "Stop");
                     return true;
                 });
+                Match message = Regex.Match(progress.Message, @"^Creating record (\d+) of 20000$");
+                Assert.True(message.Success);
+                int created = int.Parse(message.Groups[1].Value);
 
                 VirtualConnection connection = database.Connect();
                 VirtualRecordset vehicles = database.Recordset(connection, typeof(Vehicle), "Vehicle");

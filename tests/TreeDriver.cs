@@ -120,14 +120,15 @@ namespace Tests
         }
 
         /// <summary>
-        /// Click the button of a window that shows the text
+        /// Click the button of a window that shows the text, once the window's messages are read
+        /// again, so that a window the click opens is answered too
         /// </summary>
         public static void ClickButton(Control window, string text)
         {
             foreach (Control control in window.Controls)
             {
                 if (control is Button && control.Text.Replace("&", "") == text)
-                    ((Button)control).PerformClick();
+                    control.BeginInvoke(new MethodInvoker(((Button)control).PerformClick));
                 else
                     ClickButton(control, text);
             }
