@@ -8,6 +8,7 @@ using EnvDTE;
 using System.Runtime.InteropServices;
 using Infralution.Controls.VirtualTree;
 using System.Threading;
+using Thread = System.Threading.Thread;
 
 namespace Infralution.Controls.VirtualTree.Installer
 {
