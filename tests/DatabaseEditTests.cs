@@ -124,11 +124,7 @@ namespace Tests
                     form.Show();
                     VirtualTree tree = Field<VirtualTree>(form, "_virtualTree");
                     Render(tree);
-                    Column color = Field<Column>(form, "colColor");
-                    int edge = color.Left + color.DisplayWidth;
-                    Invoke(tree, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, edge, 5, 0));
-                    Invoke(tree, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, edge + 30, 5, 0));
-                    Invoke(tree, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, edge + 30, 5, 0));
+                    DragHeaderEdge(tree, Field<Column>(form, "colColor"), 30);
                     Column model = Field<Column>(form, "colModel");
                     Click(tree, new Point(model.Left + 10, 5));
                     form.Close();

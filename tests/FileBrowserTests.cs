@@ -78,11 +78,7 @@ namespace Tests
                 form.Show();
                 FileList fileList = Field<FileList>(form, "_fileList");
                 Render(fileList);
-                Column name = Field<Column>(fileList, "_nameColumn");
-                int edge = name.Left + name.DisplayWidth;
-                Invoke(fileList, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, edge, 5, 0));
-                Invoke(fileList, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, edge + 60, 5, 0));
-                Invoke(fileList, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, edge + 60, 5, 0));
+                DragHeaderEdge(fileList, Field<Column>(fileList, "_nameColumn"), 60);
                 ClickHeader(fileList, form, "_sizeColumn");
                 form.Close();
             }

@@ -79,6 +79,17 @@ namespace Tests
             return count;
         }
 
+        /// <summary>
+        /// Drag the right edge of a column's header across by the given distance
+        /// </summary>
+        public static void DragHeaderEdge(VirtualTree tree, Column column, int distance)
+        {
+            int edge = column.Left + column.DisplayWidth;
+            Invoke(tree, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, edge, 5, 0));
+            Invoke(tree, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, edge + distance, 5, 0));
+            Invoke(tree, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, edge + distance, 5, 0));
+        }
+
         public static void Click(VirtualTree tree, Point point)
         {
             Invoke(tree, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0));
