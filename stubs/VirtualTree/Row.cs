@@ -128,7 +128,7 @@ namespace Infralution.Controls.VirtualTree
                 _childListRead = false;
                 _expanded = value && ChildCount > 0;
                 if (_parentRow != null)
-                    _parentRow.SetExpandedChildRows(_parentRow._childRows.Values);
+                    _parentRow.SetExpandedChildRows();
             }
         }
 
@@ -163,17 +163,17 @@ namespace Infralution.Controls.VirtualTree
                 childRows[index] = row;
             }
             _childRows = childRows;
-            SetExpandedChildRows(childRows.Values);
+            SetExpandedChildRows();
             _expanded = _expanded && ChildCount > 0;
         }
 
         /// <summary>
         /// Note which of the child rows are expanded
         /// </summary>
-        private void SetExpandedChildRows(IEnumerable<Row> childRows)
+        private void SetExpandedChildRows()
         {
             List<Row> rows = new List<Row>();
-            foreach (Row row in childRows)
+            foreach (Row row in _childRows.Values)
             {
                 if (row._expanded) rows.Add(row);
             }

@@ -127,7 +127,11 @@ namespace Infralution.Controls
 
         private bool HasPreview
         {
-            get { return Editor != null && Editor.GetPaintValueSupported(new Context(this)); }
+            get
+            {
+                UITypeEditor editor = Editor;
+                return editor != null && editor.GetPaintValueSupported(new Context(this));
+            }
         }
 
         private int BorderWidth
@@ -197,11 +201,12 @@ namespace Infralution.Controls
             if (_borderStyle != BorderStyle.None)
                 ControlPaint.DrawBorder(e.Graphics, ClientRectangle, SystemColors.WindowFrame, ButtonBorderStyle.Solid);
             Rectangle button = ButtonBounds;
-            if (EditStyle == UITypeEditorEditStyle.DropDown)
+            UITypeEditorEditStyle editStyle = EditStyle;
+            if (editStyle == UITypeEditorEditStyle.DropDown)
             {
                 ControlPaint.DrawComboButton(e.Graphics, button, ButtonState.Normal);
             }
-            else if (EditStyle == UITypeEditorEditStyle.Modal)
+            else if (editStyle == UITypeEditorEditStyle.Modal)
             {
                 ControlPaint.DrawButton(e.Graphics, button, ButtonState.Normal);
                 TextRenderer.DrawText(e.Graphics, "...", Font, button, SystemColors.ControlText);
@@ -228,9 +233,10 @@ namespace Infralution.Controls
             Context context = new Context(this);
             object value = Value;
             object newValue = value;
-            if (Editor != null && Editor.GetEditStyle(context) != UITypeEditorEditStyle.None)
+            UITypeEditor editor = Editor;
+            if (editor != null && editor.GetEditStyle(context) != UITypeEditorEditStyle.None)
             {
-                newValue = Editor.EditValue(context, context, value);
+                newValue = editor.EditValue(context, context, value);
             }
             else
             {

@@ -197,11 +197,6 @@ namespace Infralution.Controls.VirtualTree
             get { return _rowSelectedStyle; }
         }
 
-        internal Row RootRow
-        {
-            get { return _rootRow; }
-        }
-
         internal Row SelectedRow
         {
             get { return _selectedRow; }
@@ -259,8 +254,7 @@ namespace Infralution.Controls.VirtualTree
                 GetChildren(this, e);
                 return e.Children;
             }
-            RowBinding binding = GetBindingForRow(row);
-            return (binding == null) ? null : binding.GetChildren(row);
+            return (row.Binding == null) ? null : row.Binding.GetChildren(row);
         }
 
         /// <summary>
@@ -484,6 +478,14 @@ namespace Infralution.Controls.VirtualTree
         }
 
         /// <summary>
+        /// The width of the rows: the tree's less its scroll bar's
+        /// </summary>
+        private int RowsWidth
+        {
+            get { return ClientSize.Width - (_vScrollBar.Visible ? _vScrollBar.Width : 0); }
+        }
+
+        /// <summary>
         /// Lay out the rows again after they, the data or the size change
         /// </summary>
         internal void UpdateRows()
@@ -503,7 +505,7 @@ namespace Infralution.Controls.VirtualTree
         {
             Dictionary<Row, RowWidget> widgets = new Dictionary<Row, RowWidget>();
             List<RowWidget> result = new List<RowWidget>();
-            int width = ClientSize.Width - (_vScrollBar.Visible ? _vScrollBar.Width : 0);
+            int width = RowsWidth;
             int count = VisibleRowCount;
             for (int index = FirstRowIndex, y = RowsTop; index < count && y < ClientSize.Height; index++, y += _rowHeight)
             {
@@ -526,9 +528,10 @@ namespace Infralution.Controls.VirtualTree
         /// </summary>
         private void LayoutColumns(Graphics graphics, List<RowWidget> rowWidgets)
         {
-            Rectangle rows = new Rectangle(0, 0, ClientSize.Width - (_vScrollBar.Visible ? _vScrollBar.Width : 0), 1);
+            Rectangle rows = new Rectangle(0, 0, RowsWidth, 1);
+            List<Column> columns = ActiveColumns;
             int left = 0;
-            foreach (Column column in ActiveColumns)
+            foreach (Column column in columns)
             {
                 column.DisplayWidth = Math.Max(column.Width, column.MinWidth);
                 if (column.AutoSizePolicy != ColumnAutoSizePolicy.Manual && column.AutoSizePolicy != ColumnAutoSizePolicy.FillWidth)
@@ -540,11 +543,11 @@ namespace Infralution.Controls.VirtualTree
                 }
                 left += column.DisplayWidth;
             }
-            Column fill = ActiveColumns.Find(column => column.AutoSizePolicy == ColumnAutoSizePolicy.FillWidth);
+            Column fill = columns.Find(column => column.AutoSizePolicy == ColumnAutoSizePolicy.FillWidth);
             if (AutoFitColumns && fill != null && left < rows.Width)
                 fill.DisplayWidth += rows.Width - left;
             left = 0;
-            foreach (Column column in ActiveColumns)
+            foreach (Column column in columns)
             {
                 column.Left = Mirror(new Rectangle(left, 0, column.DisplayWidth, 1), rows).Left;
                 left += column.DisplayWidth;
@@ -749,7 +752,8 @@ namespace Infralution.Controls.VirtualTree
                 _searchText = String.Empty;
             _searchText += e.KeyChar;
             Row found = null;
-            for (int index = 0; index < VisibleRowCount && found == null; index++)
+            int count = VisibleRowCount;
+            for (int index = 0; index < count && found == null; index++)
             {
                 Row row = RowAt(index);
                 if (GetCellDataForRow(row, MainColumn).Text.StartsWith(_searchText, StringComparison.CurrentCultureIgnoreCase))
