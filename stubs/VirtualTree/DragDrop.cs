@@ -57,8 +57,8 @@ namespace Infralution.Controls.VirtualTree
             }
             finally
             {
-                DragRow = null;
-                _dropRow = null;
+                // Under Mono a drop can reach OnDragDrop after DoDragDrop has returned: it ends that drag
+                if (_dropRow == null) DragRow = null;
                 Invalidate();
             }
         }
@@ -105,6 +105,7 @@ namespace Infralution.Controls.VirtualTree
             _dropRow = null;
             if (target != null && DragRow != null)
                 MoveRow(DragRow, target, _dropPosition);
+            DragRow = null;
             Invalidate();
         }
 
