@@ -64,17 +64,53 @@ namespace Tests
             }
         }
 
-        /// <summary>
-        /// Select Engine, click its Stock Level cell, then the edit box's button, and answer the
-        /// dialog that opens
-        /// </summary>
-        private static void EditStockLevel(MainForm form, VirtualTree tree, Func<StockLevelForm, DialogResult> answer)
+        [Fact]
+        public void TypedTextThatIsNoNumberLeavesTheStockLevelAsItWas()
         {
+            using (MainForm form = new MainForm())
+            {
+                form.Show();
+                VirtualTree tree = Field<VirtualTree>(form, "_virtualTree");
+                Part engine = (Part)tree.RowAt(1).Item;
+
+                TypeStockLevel(form, tree, "abc");
+                Assert.Equal(10, engine.StockLevel);
+                TypeStockLevel(form, tree, "25");
+                Assert.Equal(25, engine.StockLevel);
+            }
+        }
+
+        /// <summary>
+        /// Select Engine and click its Stock Level cell, putting the edit box over it
+        /// </summary>
+        private static UniversalEditBox OpenStockEditBox(MainForm form, VirtualTree tree)
+        {
+            Render(tree);
             ClickText(tree, 1);
             Rectangle cell = RowWidget(tree, 1).GetCellWidget(Field<Column>(form, "colStockLevel")).Bounds;
             Click(tree, new Point(cell.Left + cell.Width / 2, cell.Top + cell.Height / 2));
             UniversalEditBox editBox = Field<UniversalEditBox>(form, "_stockEditBox");
             Assert.Same(tree, editBox.Parent);
+            return editBox;
+        }
+
+        /// <summary>
+        /// Type the text in Engine's Stock Level edit box and press Enter
+        /// </summary>
+        private static void TypeStockLevel(MainForm form, VirtualTree tree, string text)
+        {
+            TextBox textBox = Field<TextBox>(OpenStockEditBox(form, tree), "_textBox");
+            textBox.Text = text;
+            textBox.Modified = true;
+            Invoke(tree, "ProcessDialogKey", Keys.Enter);
+        }
+
+        /// <summary>
+        /// Open Engine's Stock Level edit box, click its button, and answer the dialog that opens
+        /// </summary>
+        private static void EditStockLevel(MainForm form, VirtualTree tree, Func<StockLevelForm, DialogResult> answer)
+        {
+            UniversalEditBox editBox = OpenStockEditBox(form, tree);
             Answer(delegate
             {
                 Invoke(editBox, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, editBox.Width - 5, editBox.Height / 2, 0));

@@ -77,8 +77,15 @@ namespace Infralution.Controls
             {
                 if (_textBox.Modified)
                 {
-                    _value = Converter.ConvertFromString(new Context(this), _textBox.Text);
                     _textBox.Modified = false;
+                    try
+                    {
+                        _value = Converter.ConvertFromString(new Context(this), _textBox.Text);
+                    }
+                    catch (Exception)
+                    {
+                        // Text that the converter refuses leaves the value as it was
+                    }
                 }
                 return _value;
             }
