@@ -11,7 +11,7 @@ using static Tests.TreeDriver;
 namespace Tests
 {
     /// <summary>
-    /// Browses a folder the test makes: sub (holding inner.txt), a.txt of 300 bytes, b.txt of 20.
+    /// Browses a folder the test makes: sub (holding inner.txt), a.txt of 300000 bytes, b.txt of 20000.
     /// The form keeps its settings in a folder beside it.
     /// </summary>
     public class FileBrowserTests : IDisposable
@@ -23,8 +23,8 @@ namespace Tests
         {
             Directory.CreateDirectory(Path.Combine(_folder, "sub"));
             File.WriteAllText(Path.Combine(_folder, "sub", "inner.txt"), "");
-            File.WriteAllBytes(Path.Combine(_folder, "a.txt"), new byte[300]);
-            File.WriteAllBytes(Path.Combine(_folder, "b.txt"), new byte[20]);
+            File.WriteAllBytes(Path.Combine(_folder, "a.txt"), new byte[300000]);
+            File.WriteAllBytes(Path.Combine(_folder, "b.txt"), new byte[20000]);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _folder + ".settings");
         }
 

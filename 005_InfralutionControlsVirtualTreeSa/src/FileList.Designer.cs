@@ -117,7 +117,7 @@ namespace Infralution.Controls.VirtualTree.Samples.FileBrowser
             objectCellBinding9.Format = "{0:dd/MM/yyyy hh:mm tt}";
             objectCellBinding10.Column = this._sizeColumn;
             objectCellBinding10.Field = "Length";
-            objectCellBinding10.Format = "{0} KB";
+            objectCellBinding10.Format = "{0:#,0,} KB";
             objectCellBinding11.Column = this._attributesColumn;
             objectCellBinding11.Field = "Attributes";
             this._fileBinding.CellBindings.Add(objectCellBinding6);
