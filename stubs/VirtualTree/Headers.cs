@@ -78,9 +78,17 @@ namespace Infralution.Controls.VirtualTree
 
         #region Mouse
 
+        /// <summary>
+        /// True if the point is on the column headers
+        /// </summary>
+        private bool InHeaders(Point point)
+        {
+            return _showColumnHeaders && point.Y < _headerHeight;
+        }
+
         private Column HeaderAt(Point point)
         {
-            if (!_showColumnHeaders || point.Y >= _headerHeight) return null;
+            if (!InHeaders(point)) return null;
             return ActiveColumns.Find(column => point.X >= column.Left && point.X < column.Left + column.DisplayWidth);
         }
 
@@ -90,14 +98,14 @@ namespace Infralution.Controls.VirtualTree
         /// </summary>
         private Column ResizeEdgeAt(Point point)
         {
-            if (!_showColumnHeaders || point.Y >= _headerHeight) return null;
+            if (!InHeaders(point)) return null;
             return ActiveColumns.Find(column => column.Resizable &&
                 Math.Abs(point.X - (Mirrored ? column.Left : column.Left + column.DisplayWidth)) <= ResizeMargin);
         }
 
         private bool HeaderMouseDown(MouseEventArgs e)
         {
-            if (!_showColumnHeaders || e.Y >= _headerHeight) return false;
+            if (!InHeaders(e.Location)) return false;
             _resizeColumn = ResizeEdgeAt(e.Location);
             _resizeStartX = e.X;
             _resizeStartWidth = (_resizeColumn == null) ? 0 : _resizeColumn.DisplayWidth;
@@ -115,7 +123,6 @@ namespace Infralution.Controls.VirtualTree
                 Invalidate();
                 return true;
             }
-            bool inHeaders = _showColumnHeaders && e.Y < _headerHeight;
             Cursor = (ResizeEdgeAt(e.Location) != null) ? Cursors.VSplit : Cursors.Default;
             Column hotHeader = HeaderAt(e.Location);
             if (hotHeader != _hotHeader)
@@ -123,7 +130,7 @@ namespace Infralution.Controls.VirtualTree
                 _hotHeader = hotHeader;
                 Invalidate();
             }
-            return inHeaders;
+            return InHeaders(e.Location);
         }
 
         /// <summary>
