@@ -167,7 +167,8 @@ namespace Infralution.Controls
             get
             {
                 Context context = new Context(this);
-                UITypeEditorEditStyle style = (Editor == null) ? UITypeEditorEditStyle.None : Editor.GetEditStyle(context);
+                UITypeEditor editor = Editor;
+                UITypeEditorEditStyle style = (editor == null) ? UITypeEditorEditStyle.None : editor.GetEditStyle(context);
                 if (style == UITypeEditorEditStyle.None && Converter.GetStandardValuesSupported(context))
                     style = UITypeEditorEditStyle.DropDown;
                 return style;
