@@ -60,14 +60,25 @@ namespace Infralution.Controls.VirtualTree.Samples.FileBrowser
             {
                 XmlTextReader reader =
                     new XmlTextReader(settingsFile);
-                // With no resolver, DTDs and external entities named in the file are not fetched
-                // while it is read.
-                reader.XmlResolver = null;
-                // This skips the XML declaration so the reader sits on the root element when
-                // ReadXml starts.
-                reader.MoveToContent();
-                _fileList.ReadXml(reader);
-                reader.Close();
+                try
+                {
+                    // With no resolver, DTDs and external entities named in the file are not fetched
+                    // while it is read.
+                    reader.XmlResolver = null;
+                    // This skips the XML declaration so the reader sits on the root element when
+                    // ReadXml starts.
+                    reader.MoveToContent();
+                    _fileList.ReadXml(reader);
+                }
+                catch (XmlException)
+                {
+                    // A corrupt or truncated file leaves the default layout, and the next close
+                    // writes the file again.
+                }
+                finally
+                {
+                    reader.Close();
+                }
             }
         }
 
