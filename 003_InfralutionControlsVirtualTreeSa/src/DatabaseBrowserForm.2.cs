@@ -358,8 +358,14 @@ namespace Infralution.Controls.VirtualTree.Samples.DatabaseBrowser
             XmlTextWriter stream = new XmlTextWriter(SettingsFile(), System.Text.Encoding.UTF8);
             stream.Formatting = Formatting.Indented;
             stream.WriteStartDocument();
-            _virtualTree.WriteXml(stream, "DatabaseBrowserSettings");
-            stream.Close();
+            try
+            {
+                _virtualTree.WriteXml(stream, "DatabaseBrowserSettings");
+            }
+            finally
+            {
+                stream.Close();
+            }
         }
 
         /// <summary>
@@ -371,13 +377,24 @@ namespace Infralution.Controls.VirtualTree.Samples.DatabaseBrowser
             if (File.Exists(settingsFile))
             {
                 XmlTextReader stream = new XmlTextReader(settingsFile);
-                // No external resources such as DTDs are fetched while reading the file.
-                stream.XmlResolver = null;
-                // Skips the XML declaration written by WriteStartDocument so ReadXml starts on the
-                // root element.
-                stream.MoveToContent();
-                _virtualTree.ReadXml(stream);
-                stream.Close();
+                try
+                {
+                    // No external resources such as DTDs are fetched while reading the file.
+                    stream.XmlResolver = null;
+                    // Skips the XML declaration written by WriteStartDocument so ReadXml starts on the
+                    // root element.
+                    stream.MoveToContent();
+                    _virtualTree.ReadXml(stream);
+                }
+                catch (XmlException)
+                {
+                    // A corrupt or truncated file leaves the default layout, and the next close
+                    // writes the file again.
+                }
+                finally
+                {
+                    stream.Close();
+                }
             }
         }
         #endregion
@@ -388,14 +405,19 @@ namespace Infralution.Controls.VirtualTree.Samples.DatabaseBrowser
         protected override void OnClosed(EventArgs e)
         {
             // Settings are saved after the base handler runs, and the database is closed only
-            // after that.
+            // after that, even when the save fails.
             base.OnClosed (e);
 
-            // save user settings
-            SaveUserSettings();
-
-            // close the database
-            VehicleDatabase.Close();
+            try
+            {
+                // save user settings
+                SaveUserSettings();
+            }
+            finally
+            {
+                // close the database
+                VehicleDatabase.Close();
+            }
         }
 
         /// <summary>

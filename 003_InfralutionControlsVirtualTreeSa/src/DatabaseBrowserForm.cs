@@ -360,8 +360,14 @@ namespace Infralution.Controls.VirtualTree.Samples.DatabaseBrowser
             XmlTextWriter xmlWriter = new XmlTextWriter(SettingsFile(), Encoding.UTF8);
             xmlWriter.Formatting = Formatting.Indented;
             xmlWriter.WriteStartDocument();
-            _virtualTree.WriteXml(xmlWriter, "DatabaseBrowserSettings");
-            xmlWriter.Close();
+            try
+            {
+                _virtualTree.WriteXml(xmlWriter, "DatabaseBrowserSettings");
+            }
+            finally
+            {
+                xmlWriter.Close();
+            }
         }
 
         /// <summary>
@@ -373,15 +379,26 @@ namespace Infralution.Controls.VirtualTree.Samples.DatabaseBrowser
             if (File.Exists(fileName))
             {
                 XmlTextReader xmlReader = new XmlTextReader(fileName);
-                // DTDs are refused and no resolver is set, so reading the settings never fetches
-                // external entities.
-                xmlReader.DtdProcessing = DtdProcessing.Prohibit;
-                xmlReader.XmlResolver = null;
-                // Skips the XML declaration so the reader sits on the root element that
-                // SaveUserSettings wrote.
-                xmlReader.MoveToContent();
-                _virtualTree.ReadXml(xmlReader);
-                xmlReader.Close();
+                try
+                {
+                    // DTDs are refused and no resolver is set, so reading the settings never fetches
+                    // external entities.
+                    xmlReader.DtdProcessing = DtdProcessing.Prohibit;
+                    xmlReader.XmlResolver = null;
+                    // Skips the XML declaration so the reader sits on the root element that
+                    // SaveUserSettings wrote.
+                    xmlReader.MoveToContent();
+                    _virtualTree.ReadXml(xmlReader);
+                }
+                catch (XmlException)
+                {
+                    // A corrupt or truncated file leaves the default layout, and the next close
+                    // writes the file again.
+                }
+                finally
+                {
+                    xmlReader.Close();
+                }
             }
         }
 
@@ -391,10 +408,16 @@ namespace Infralution.Controls.VirtualTree.Samples.DatabaseBrowser
         protected override void OnClosed(EventArgs e)
         {
             base.OnClosed(e);
-            // Settings are saved before the database is closed. After the close,
-            // VehicleDatabase.Connection is null.
-            SaveUserSettings();
-            VehicleDatabase.Close();
+            // Settings are saved before the database is closed, which happens even when the save
+            // fails. After the close, VehicleDatabase.Connection is null.
+            try
+            {
+                SaveUserSettings();
+            }
+            finally
+            {
+                VehicleDatabase.Close();
+            }
         }
 
         /// <summary>

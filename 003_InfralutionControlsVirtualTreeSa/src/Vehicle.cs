@@ -51,8 +51,12 @@ namespace Infralution.Controls.VirtualTree.Samples.DatabaseBrowser
                 // An empty field means no photo, and null is returned.
                 if (field.ActualSize > 0)
                 {
+                    // A Bitmap read from a stream needs that stream for its lifetime, so a copy that
+                    // needs none is returned and the stream can be closed.
                     System.IO.MemoryStream mstream = new System.IO.MemoryStream((byte[])field.GetChunk(field.ActualSize));
-                    image = new Bitmap(mstream);
+                    Bitmap photo = new Bitmap(mstream);
+                    image = new Bitmap(photo);
+                    photo.Dispose();
                     mstream.Close();
                 }
                 return image;
