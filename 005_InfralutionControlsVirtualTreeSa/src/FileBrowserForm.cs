@@ -47,8 +47,14 @@ namespace Infralution.Controls.VirtualTree.Samples.FileBrowser
             writer.WriteStartDocument();
             // The list writes its layout under a root element named FileBrowserSettings, and
             // LoadUserSettings reads that same file back.
-            _fileList.WriteXml(writer, "FileBrowserSettings");
-            writer.Close();
+            try
+            {
+                _fileList.WriteXml(writer, "FileBrowserSettings");
+            }
+            finally
+            {
+                writer.Close();
+            }
         }
         /// <summary>
         /// Load user settings from a file
