@@ -2,6 +2,7 @@ namespace Infralution.VirtualData
 {
     using System;
 
+    [Serializable]
     public class InvalidQuery : Exception
     {
 

@@ -7,6 +7,7 @@ namespace Infralution.VirtualData
     /// Raised when a record cannot be used; carries only a message, so no query text survives
     /// serialization.
     /// </summary>
+    [Serializable]
     public class InvalidRecord : Exception
     {
 

@@ -951,6 +951,8 @@ namespace Infralution.VirtualData
         void IBindingList.RemoveSort()
         {
             _sortField = null;
+            // ResetCachedValues clears the cached query string, so the next fetch is unsorted.
+            this.ResetCachedValues();
             // don't notify list changed because it effects data binding status
         }
 
