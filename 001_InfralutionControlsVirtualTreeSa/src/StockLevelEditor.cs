@@ -81,13 +81,15 @@ namespace Infralution.Controls.VirtualTree.Samples.CustomTypeEditor
             // is shown modal to that host.
             IWindowsFormsEditorService wfes = 
                 (IWindowsFormsEditorService) provider.GetService(typeof(IWindowsFormsEditorService));
-            StockLevelForm form = new StockLevelForm();
-            form.Part = context.Instance as Part;
-            form.StockLevel = (int) value;
-            wfes.ShowDialog(form);
-            // Cancel or closing the dialog returns the original value, so the host records no
-            // change.
-            return form.DialogResult == DialogResult.OK ? form.StockLevel : value; 
+            using (StockLevelForm form = new StockLevelForm())
+            {
+                form.Part = context.Instance as Part;
+                form.StockLevel = (int) value;
+                wfes.ShowDialog(form);
+                // Cancel or closing the dialog returns the original value, so the host records no
+                // change.
+                return form.DialogResult == DialogResult.OK ? form.StockLevel : value; 
+            }
         }
     }
 }
