@@ -31,19 +31,18 @@ namespace Infralution.Controls.VirtualTree.Samples.ProgrammaticBinding
 
             // create the data
             Part car = new Part(null, "Car");
-            // The locals are never read again; each part stays reachable through its parent's
-            // child list.
+            // Each part stays reachable through its parent's child list.
             Part engine = new Part(car, "Engine");
             Part cylinder = new Part(engine, "Cylinder");
-            Part piston = new Part(cylinder, "Piston");
-            Part valve = new Part(cylinder, "Valve");
-            Part radiator = new Part(engine, "Radiator");
-            Part waterPump = new Part(engine, "Water Pump");
-            Part fan = new Part(engine, "Fan");
-            Part oilFilter = new Part(engine, "Oil Filter");
+            new Part(cylinder, "Piston");
+            new Part(cylinder, "Valve");
+            new Part(engine, "Radiator");
+            new Part(engine, "Water Pump");
+            new Part(engine, "Fan");
+            new Part(engine, "Oil Filter");
             Part body = new Part(car, "Body");
-            Part door = new Part(body, "Door");
-            Part bonnet = new Part(body, "Bonnet");
+            new Part(body, "Door");
+            new Part(body, "Bonnet");
 
             // bind the root part to the tree
             _virtualTree.DataSource = car;

@@ -23,23 +23,23 @@ namespace Infralution.Controls.VirtualTree.Samples.SimpleTree
 			InitializeComponent();
 
 			// create the root and a couple of sub parts
-			Part part1 = new Part(null, "Car");
+			Part car = new Part(null, "Car");
 			// Each part adds itself to its parent's child list, so the order of creation is the
 			// order of siblings under each node.
-			Part part2 = new Part(part1, "Engine");
-			Part part3 = new Part(part2, "Cylinder");
-			Part part4 = new Part(part3, "Piston");
-			Part part5 = new Part(part3, "Valve");
-			Part part6 = new Part(part2, "Radiator");
-			Part part7 = new Part(part2, "Water Pump");
-			Part part8 = new Part(part2, "Fan");
-			Part part9 = new Part(part2, "Oil Filter");
-			Part part10 = new Part(part1, "Body");
-			Part part11 = new Part(part10, "Door");
-			Part part12 = new Part(part10, "Bonnet");
+			Part engine = new Part(car, "Engine");
+			Part cylinder = new Part(engine, "Cylinder");
+			new Part(cylinder, "Piston");
+			new Part(cylinder, "Valve");
+			new Part(engine, "Radiator");
+			new Part(engine, "Water Pump");
+			new Part(engine, "Fan");
+			new Part(engine, "Oil Filter");
+			Part body = new Part(car, "Body");
+			new Part(body, "Door");
+			new Part(body, "Bonnet");
 
 			// bind the virtual tree
-			_virtualTree.DataSource = part1;
+			_virtualTree.DataSource = car;
 		}
 
 		/// <summary>
