@@ -332,7 +332,7 @@ namespace Infralution.Controls.VirtualTree.Samples.DataSetBrowser {
             dataset.Customers.DefaultView.GetType();
 
             // create a new customer row
-            _newRow = (OrderDataSet.CustomersRow)dataset.Customers.NewCustomersRow();
+            _newRow = dataset.Customers.NewCustomersRow();
 
             // bind controls to data fields
             _idText.DataBindings.Add( new Binding( "Text", _newRow, "CustomerID" ) );
